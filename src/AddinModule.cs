@@ -14,9 +14,11 @@ using System.Security;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using AddinExpress.OL;
+using AddinExpress.MSO;
 using Microsoft.Win32;
 
 using Redemption;
+using Outlook = Microsoft.Office.Interop.Outlook;
 using ArchivingAddin.ArcWebservices;
 using ArchivingAddin.Properties;
 
@@ -585,6 +587,29 @@ namespace ArchivingAddin
                 // Any failure during startup is shown once. Fields assigned after the failing step
                 // stay null for the rest of the session.
                 MessageBox.Show(Resources.AddinModule_AddinModule_AddinInitialize_Unable_to_load_addin__ + ex.Message, Resources.Error_Dialog_Title);
+            }
+        }
+
+        /// <summary>
+        /// Returns the account's SMTP address, or null when it has none or cannot be read; both
+        /// cases are logged.
+        /// </summary>
+        private static string GetAccountSMTPAddress(RDOAccount account)
+        {
+            try
+            {
+                string address = account.SMTPAddress;
+                if (String.IsNullOrEmpty(address))
+                {
+                    EventLogger.logErrorMessage(Resources.AddinModule_GetAccountSMTPAddress_Unable_to_find_email_address);
+                    return null;
+                }
+                return address;
+            }
+            catch (System.Exception ex)
+            {
+                EventLogger.logErrorMessage(Resources.AddinModule_GetAccountSMTPAddress_Exception_attempting_to_find_email_address + ex.Message);
+                return null;
             }
         }
 

@@ -19,8 +19,8 @@ namespace ArchivingAddin
         {
             Label headerLabel = new Label();
             headerLabel.Text = Resources.LoginDialogBox_InitializeComponent_Please_enter_your_Control_Console_username_and_password_;
-            headerLabel.Location = new Point(12, 12);
-            headerLabel.Size = new Size(330, 20);
+            headerLabel.Location = new Point(12, 6);
+            headerLabel.Size = new Size(330, 30);
 
             Label loginLabel = new Label();
             loginLabel.Text = Resources.LoginDialogBox_InitializeComponent_Email_;

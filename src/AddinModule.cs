@@ -1107,7 +1107,7 @@ namespace ArchivingAddin
             {
                 if (!String.IsNullOrEmpty(searchTerm))
                 {
-                    PerformSearch(searchTerm, adxCommandBarDropDownList1.Text, null, null, null, null);
+                    PerformSearch(searchTerm, adxRibbonDropDown1.Items[adxRibbonDropDown1.SelectedItemIndex].AsRibbonItem.Caption, null, null, null, null);
                 }
                 _enterCheck = false;
             }

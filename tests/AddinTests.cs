@@ -64,13 +64,14 @@ namespace ArchivingAddin.Tests
         }
 
         [Fact]
-        public void EnterInRibbonEditBoxSearchesOnTimerTick()
+        public void EnterInRibbonEditBoxSearchesOnTimerTickWithTheRibbonMatchType()
         {
             using (Host host = new Host(14))
             {
                 host.Logins.Enqueue(new string[] { "alice", "secret" });
+                host.Find<ADXRibbonDropDown>(null).SelectedItemIndex = 1;
                 host.Module.DoKeyDown(null, 13, false);
-                host.Find<ADXRibbonEditBox>(null).DoChange("lunch");
+                host.Find<ADXRibbonEditBox>(null).DoChange("lunch renewal");
                 for (int i = 0; i < 200 && host.ResultsFolder.Name == "Inbox"; i++)
                 {
                     System.Windows.Forms.Application.DoEvents();

@@ -253,7 +253,14 @@ namespace Example
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             base.OnFormClosed(e);
-            addin.OnDisconnection();
+            try
+            {
+                addin.OnDisconnection();
+            }
+            catch (System.Exception ex)
+            {
+                Console.Error.WriteLine("The add-in's shut-down stopped: " + ex.Message);
+            }
         }
     }
 }

@@ -94,6 +94,11 @@ namespace ArchivingAddin.Tests
 
                 Assert.Equal("Any Word", host.Find<ADXCommandBarDropDownList>(null).Text);
                 Assert.Equal("Team lunch on Friday", host.ResultsFolder.Items.Item(1).Subject);
+
+                host.Find<ADXCommandBarButton>("Advanced").DoClick();
+                AdvSearchForm form = (AdvSearchForm)host.Find<ADXOlFormsCollectionItem>(null).FormInstances(0);
+                Assert.False(box.Enabled);
+                form.Dispose();
             }
         }
 
@@ -181,7 +186,7 @@ namespace ArchivingAddin.Tests
                 advanced.DoClick();
                 Assert.Equal(1, item.FormInstanceCount);
                 Assert.True(form.Visible);
-                form.Close();
+                form.Dispose();
             }
         }
 

@@ -69,7 +69,7 @@ namespace Example
         private ListView items = new ListView();
         private TextBox preview = new TextBox();
         private MAPIFolder shownFolder;
-        private int shownCount = -1;
+        private List<MailItem> shownItems = new List<MailItem>();
 
         public ExplorerWindow(Microsoft.Office.Interop.Outlook.Application outlook, ADXAddinModule addin)
         {
@@ -206,15 +206,17 @@ namespace Example
                 }
             }
             MAPIFolder folder = explorer.CurrentFolder;
-            if (folder == shownFolder && folder.Items.Count == shownCount)
+            List<MailItem> current = new List<MailItem>();
+            foreach (MailItem mail in folder.Items) current.Add(mail);
+            if (folder == shownFolder && current.Count == shownItems.Count && current.TrueForAll(new Predicate<MailItem>(shownItems.Contains)))
             {
                 return;
             }
             shownFolder = folder;
-            shownCount = folder.Items.Count;
+            shownItems = current;
             Text = folder.Name + " - Outlook";
             items.Items.Clear();
-            foreach (MailItem mail in folder.Items)
+            foreach (MailItem mail in current)
             {
                 ListViewItem row = new ListViewItem(new string[] { mail.SenderName, mail.Subject, mail.ReceivedTime.ToString() });
                 row.Tag = mail;

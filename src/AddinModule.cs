@@ -55,10 +55,10 @@ namespace ArchivingAddin
             public static Configuration Deserialize(string file)
             {
                 XmlSerializer s = new XmlSerializer(typeof(Configuration));
-                StreamReader r = File.OpenText(file);
-                Configuration c = (Configuration)s.Deserialize(r);
-                r.Close();
-                return c;
+                using (StreamReader r = File.OpenText(file))
+                {
+                    return (Configuration)s.Deserialize(r);
+                }
             }
 
             public int Version
@@ -162,9 +162,10 @@ namespace ArchivingAddin
                 else
                 {
                     // The current cursor is saved before the wait cursor replaces it, so that
-                    // setting Enable back to true restores it. Setting false twice in a row would
-                    // save the wait cursor itself.
-                    AddinModule.SearchCursor = System.Windows.Forms.Cursor.Current;   
+                    // setting Enable back to true restores it. Setting false twice in a row keeps
+                    // the cursor saved first rather than the wait cursor itself.
+                    if (System.Windows.Forms.Cursor.Current != Cursors.WaitCursor)
+                        AddinModule.SearchCursor = System.Windows.Forms.Cursor.Current;   
                     System.Windows.Forms.Application.UseWaitCursor = true;
                     System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 }
@@ -573,9 +574,10 @@ namespace ArchivingAddin
                 if (File.Exists(installPath + @"\ArchivingAddin.dll.config"))
                 {
                     XmlSerializer s = new XmlSerializer(typeof(Settings));
-                    TextReader r = new StreamReader(installPath + @"\ArchivingAddin.dll.config");
-                    pSettings = (Settings)s.Deserialize(r);
-                    r.Close();
+                    using (TextReader r = new StreamReader(installPath + @"\ArchivingAddin.dll.config"))
+                    {
+                        pSettings = (Settings)s.Deserialize(r);
+                    }
                 }
 
                 if(outlookSession!=null)
@@ -869,6 +871,8 @@ namespace ArchivingAddin
                 if (outlookInbox != null && outlookInbox.Parent is Outlook.MAPIFolder)
                 {
                     Outlook.MAPIFolder parent = (Outlook.MAPIFolder)outlookInbox.Parent;
+                    Outlook.MAPIFolder previousOutlookFolder = ArchivedEmailOutlookFolder;
+                    RDOFolder2 previousRedFolder = ArchivedEmailRedFolder;
                     bool folderexist = false;
                     // The folder enumerator is obtained through late binding and is released after
                     // the loop.
@@ -907,6 +911,11 @@ namespace ArchivingAddin
                         string archiveFullFolderPathSpecifier = (string)ArchivedEmailOutlookFolder.GetType().InvokeMember("FolderPath", BindingFlags.GetProperty, null, ArchivedEmailOutlookFolder, null);
                         ArchivedEmailRedFolder = (RDOFolder2)redSession.GetFolderFromPath(archiveFullFolderPathSpecifier);
                     }
+                    // The folders held from the previous search are released once they are replaced.
+                    if (previousRedFolder != null)
+                        Marshal.ReleaseComObject(previousRedFolder);
+                    if (previousOutlookFolder != null)
+                        Marshal.ReleaseComObject(previousOutlookFolder);
                     Marshal.ReleaseComObject(subfolders);
                     Marshal.ReleaseComObject(parent);
                     Marshal.ReleaseComObject(outlookInbox);

@@ -95,18 +95,18 @@ namespace ArchivingAddin
         /// </summary>
         public ArchivingMailItem(XmlElement retrievedMessage) 
         {
-            // Numbers and the date are parsed with the user's current culture, so the same XML can
-            // parse differently on machines with other regional settings. Text that is not a
-            // number throws FormatException and no item is built.
+            // Numbers and the date come in the server's fixed format, so they are parsed with the
+            // invariant culture whatever the user's regional settings. Text that is not a number
+            // throws FormatException and no item is built.
             this.AttachmentCount = long.Parse(getElementValue(retrievedMessage, "attachment_count"),
-                System.Globalization.CultureInfo.CurrentCulture);
+                System.Globalization.CultureInfo.InvariantCulture);
             this.DisplaySubject = getElementValue(retrievedMessage, "display_subject");
             this.Sender = getElementValue(retrievedMessage, "from");
             this.MessageDate = Convert.ToDateTime(getElementValue(retrievedMessage, "message_date"),
-                System.Globalization.CultureInfo.CurrentCulture);
+                System.Globalization.CultureInfo.InvariantCulture);
             this.MessageID = getElementValue(retrievedMessage, "message_id");
             this.MessageSize = long.Parse(getElementValue(retrievedMessage, "message_size"),
-                System.Globalization.CultureInfo.CurrentCulture);
+                System.Globalization.CultureInfo.InvariantCulture);
             this.Recipient = getElementValue(retrievedMessage, "to");
             // Body and Attachments are not filled from this element. Attachments stays null until
             // setAttachments is called.

@@ -57,9 +57,7 @@ namespace ArchivingAddin
 
             
 
-            //Releases the Marshal object for the Mail object
-            Marshal.ReleaseComObject(newMail);
-
+            //The caller releases the returned Mail object when it is done with it
             return newMail;
         }
 
@@ -105,7 +103,7 @@ namespace ArchivingAddin
             newMail.Subject = getElementValue(retrievedMessage, "display_subject");
             //ReceivedTime and Sent time
             newMail.ReceivedTime =
-                newMail.SentOn = Convert.ToDateTime(getElementValue(retrievedMessage, "message_date"), System.Globalization.CultureInfo.CurrentCulture).ToLocalTime();
+                newMail.SentOn = Convert.ToDateTime(getElementValue(retrievedMessage, "message_date"), System.Globalization.CultureInfo.InvariantCulture).ToLocalTime();
             //Message id - artificial property
             newMail.set_Fields("archived_message_id", getElementValue(retrievedMessage, "message_id"));
             //Body - to be filled in when message is requested
@@ -147,7 +145,7 @@ namespace ArchivingAddin
         /// <returns>true if e-mail is valid</returns>
         public static bool IsValidEmail(string email)
         {
-            Regex re = new Regex(@"(\s*[a-zA-Z0-9\._%-]+@[a-zA-Z0-9\.-]+\.[a-zA-Z]{2,4})*$");
+            Regex re = new Regex(@"^(\s*[a-zA-Z0-9\._%-]+@[a-zA-Z0-9\.-]+\.[a-zA-Z]{2,4})+\s*$");
             return re.IsMatch(email);
         }
 

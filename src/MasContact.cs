@@ -259,16 +259,17 @@ namespace ArchivingAddin
                 // Decodes entities such as &amp; before the URL is parsed.
                 Uri uri = new Uri(System.Web.HttpUtility.HtmlDecode(AttachmentRecord.Url));
                 
-                WebClient myWebClient = new WebClient();
+                using (WebClient myWebClient = new WebClient())
+                {
+                    // The Basic header goes out on the first request rather than after a challenge.
+                    myWebClient.Headers.Add("Authorization",
+                        getBasicAuthorizationString(Identity.Login, Identity.Password));
+                    myWebClient.Headers.Add("X-Requested-With", "http authorization");
+                    myWebClient.Headers.Add("user-agent", "Outlook 2007");
 
-                // The Basic header goes out on the first request rather than after a challenge.
-                myWebClient.Headers.Add("Authorization",
-                    getBasicAuthorizationString(Identity.Login, Identity.Password));
-                myWebClient.Headers.Add("X-Requested-With", "http authorization");
-                myWebClient.Headers.Add("user-agent", "Outlook 2007");
-
-                // A file of the same name from an earlier download is overwritten.
-                myWebClient.DownloadFile(uri, fileName);
+                    // A file of the same name from an earlier download is overwritten.
+                    myWebClient.DownloadFile(uri, fileName);
+                }
             }
             catch (Exception e)
             {

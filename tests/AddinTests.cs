@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using AddinExpress.MSO;
 using AddinExpress.OL;
 using Microsoft.Office.Interop.Outlook;
@@ -99,6 +101,37 @@ namespace ArchivingAddin.Tests
                 AdvSearchForm form = (AdvSearchForm)host.Find<ADXOlFormsCollectionItem>(null).FormInstances(0);
                 Assert.False(box.Enabled);
                 form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ResultMailsReadTheServersDateInAnyCultureAndKeepOnlyValidRecipients()
+        {
+            using (Host host = new Host(14))
+            {
+                host.Logins.Enqueue(new string[] { "alice", "secret" });
+                host.Module.PerformSearch("quarterly report", "Phrase", null, null, null, null);
+                XmlDocument hit = new XmlDocument();
+                hit.LoadXml("<mail><from>bob@example.com</from><to>alice@example.com</to><display_subject>Dated</display_subject>"
+                    + "<message_date>03/01/2011 09:30:00</message_date><message_id>7</message_id>"
+                    + "<attachment_count>0</attachment_count><message_size>10</message_size></mail>");
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    ArchivingMailItem item = new ArchivingMailItem(hit.DocumentElement);
+                    Assert.Equal(new DateTime(2011, 3, 1, 9, 30, 0), item.MessageDate);
+                    Assert.Equal("Dated", ManageMail.createMail(item).Subject);
+                    // Mono: the add-in's ReleaseComObject on the saved mail throws.
+                    Assert.ThrowsAny<ArgumentException>(delegate { ManageMail.createMail(hit.DocumentElement); });
+                    Items results = host.ResultsFolder.Items;
+                    Assert.Equal(new DateTime(2011, 3, 1, 9, 30, 0).ToLocalTime(), results.Item(results.Count).SentOn);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
+                Assert.Equal(new string[] { " bob@example.com" }, ManageMail.SplitEmails("undisclosed recipients; bob@example.com"));
             }
         }
 

@@ -22,7 +22,7 @@ namespace ArchivingAddin.ArcWebservices {
     }
     
     /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCode("System.Xml", "4.0.30319.233")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://zenrilix.com/message-archiving")]
     public enum BodyType {
@@ -35,7 +35,7 @@ namespace ArchivingAddin.ArcWebservices {
     }
     
     /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCode("System.Xml", "4.0.30319.233")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://zenrilix.com/message-archiving")]
     public enum OutlookMessageType {

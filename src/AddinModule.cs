@@ -251,7 +251,7 @@ namespace ArchivingAddin
             this.searchBox.Text = "";
             this.searchBox.TextChanged += new System.EventHandler(this.OnTextChanged);
             this.searchBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnKeyPressed);
-            this.searchBox.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.mouseDoubleClk);
+            this.searchBox.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.OnMouseDoubleClick);
             // 
             // adxCommandBarDropDownList1
             // 
@@ -457,9 +457,9 @@ namespace ArchivingAddin
 
             // The length is passed by reference and may be changed by the call. Install locations
             // longer than 1024 characters fail, and the method returns null.
-            int ignore = MaxPathLength;
-            System.Text.StringBuilder buf = new System.Text.StringBuilder(ignore);
-            uint err = MsiGetProductInfo(productid, "InstallLocation", buf, ref ignore);
+            int pathLength = MaxPathLength;
+            System.Text.StringBuilder buf = new System.Text.StringBuilder(pathLength);
+            uint err = MsiGetProductInfo(productid, "InstallLocation", buf, ref pathLength);
             if (err == ERROR_SUCCESS)
             {
                 return buf.ToString();
@@ -547,8 +547,8 @@ namespace ArchivingAddin
 
                 // Accounts is a 1-based COM collection, so this is the first account. A null SMTP
                 // address is passed on to SecuredIdentity unchanged.
-                RDOAccount ac = redSession.Accounts[1];
-                string ourSmtpAddress = GetAccountSMTPAddress(ac);
+                RDOAccount account = redSession.Accounts[1];
+                string ourSmtpAddress = GetAccountSMTPAddress(account);
                 if (ourSmtpAddress != null)
                 {
                     ourSmtpAddress = ourSmtpAddress.ToLower(CultureInfo.CurrentCulture);
@@ -740,9 +740,9 @@ namespace ArchivingAddin
                 return;
             }
 
-            Outlook.MAPIFolder cu = OutlookExplorer.CurrentFolder;
+            Outlook.MAPIFolder currentFolder = OutlookExplorer.CurrentFolder;
 
-            if (cu == null)
+            if (currentFolder == null)
             {
                 return;
             }
@@ -750,12 +750,12 @@ namespace ArchivingAddin
             // This only acts when the current folder is the results folder and something is
             // selected. The folder reference is released on both the early-return and the continue
             // paths.
-            if (!cu.Name.Equals(Resources.ArchiveSearchResultsString) || (OutlookExplorer.Selection.Count == 0))
+            if (!currentFolder.Name.Equals(Resources.ArchiveSearchResultsString) || (OutlookExplorer.Selection.Count == 0))
             {
-                Marshal.ReleaseComObject(cu);
+                Marshal.ReleaseComObject(currentFolder);
                 return;
             }
-            Marshal.ReleaseComObject(cu);
+            Marshal.ReleaseComObject(currentFolder);
 
             // Only the first selected item is loaded. The cast requires it to be a MailItem.
             Outlook.MailItem olMail = (Outlook.MailItem)(OutlookExplorer.Selection.Item(1));
@@ -765,13 +765,13 @@ namespace ArchivingAddin
             // GetIDsFromNames returns a property tag whose type bits are zero, so adding
             // PT_STRING8 (30, 0x1E) makes it a string tag. For example, 0x80010000 becomes
             // 0x8001001E.
-            int x = mail.GetIDsFromNames("{00020329-0000-0000-C000-000000000046}", "archived_message_id") + PT_STRING8;
-            String id = (String)mail.get_Fields(x);
+            int propertyTag = mail.GetIDsFromNames("{00020329-0000-0000-C000-000000000046}", "archived_message_id") + PT_STRING8;
+            String id = (String)mail.get_Fields(propertyTag);
 
-            x = mail.GetIDsFromNames("{00020329-0000-0000-C000-000000000046}", "already_loaded") + PT_STRING8;
+            propertyTag = mail.GetIDsFromNames("{00020329-0000-0000-C000-000000000046}", "already_loaded") + PT_STRING8;
             // A result that has never been opened has no "already_loaded" value. Null is read as
             // "false" so that such an item gets loaded.
-            String alreadyLoaded = ((String)mail.get_Fields(x)) ?? "false";
+            String alreadyLoaded = ((String)mail.get_Fields(propertyTag)) ?? "false";
 
             // The body and attachments are fetched from the server only once per result item. The
             // flag is set to "true" below and saved with the item, so later selections skip the
@@ -786,36 +786,36 @@ namespace ArchivingAddin
                     try
                     {
 
-                        ArchivingMailItem am = new ArchivingMailItem(id);
+                        ArchivingMailItem archivedMail = new ArchivingMailItem(id);
 
-                        GetMessageResponse req = Service.getMessageFromID(id);
+                        GetMessageResponse response = Service.getMessageFromID(id);
 
-                        x = mail.GetIDsFromNames("{00020329-0000-0000-C000-000000000046}", "already_loaded") + PT_STRING8;
-                        mail.set_Fields(x, "true");
+                        propertyTag = mail.GetIDsFromNames("{00020329-0000-0000-C000-000000000046}", "already_loaded") + PT_STRING8;
+                        mail.set_Fields(propertyTag, "true");
 
                         // The archived headers are written as an 8-bit string property (tag type
                         // 0x001E, matching PT_STRING8).
-                        mail.set_Fields(PR_TRANSPORT_MESSAGE_HEADERS_A, req.message_headers);
+                        mail.set_Fields(PR_TRANSPORT_MESSAGE_HEADERS_A, response.message_headers);
 
                         // Only an HTML body goes through HTMLBody on the Outlook item. Any other
                         // body type is written as plain text through the SafeMailItem.
-                        switch (req.body_type)
+                        switch (response.body_type)
                         {
                             case BodyType.html:
-                                olMail.HTMLBody = req.body;
+                                olMail.HTMLBody = response.body;
                                 break;
                             default:
-                                mail.Body = req.body;
+                                mail.Body = response.body;
                                 break;
                         }
 
-                        am.setAttachments(req.attachments);
+                        archivedMail.setAttachments(response.attachments);
 
                         Outlook.Attachments olMailAtt = olMail.Attachments;
                         // Each attachment is downloaded to a local path first, because
                         // Attachments.Add takes a file path. It is added by value, so the item
                         // holds its own copy.
-                        foreach (ArchivingMailAttachment att in am.Attachments)
+                        foreach (ArchivingMailAttachment att in archivedMail.Attachments)
                         {
                             string path = Service.DownloadAttachment(id, att);
                             olMailAtt.Add(path, Outlook.OlAttachmentType.olByValue, Outlook.OlAttachmentType.olByValue, att.Name);
@@ -972,16 +972,16 @@ namespace ArchivingAddin
 
             // When the combo text matches none of the three captions, the search falls back to an
             // exact phrase.
-            SimpleSearchQualifierType tempSearch = SimpleSearchQualifierType.exact;
+            SimpleSearchQualifierType searchQualifier = SimpleSearchQualifierType.exact;
             if(combotext.Contains(Resources.AddinModule_InitializeComponent_Phrase))
-                tempSearch = SimpleSearchQualifierType.exact;
+                searchQualifier = SimpleSearchQualifierType.exact;
             else if(combotext.Contains(Resources.AddinModule_InitializeComponent_Any_Word))
-                tempSearch = SimpleSearchQualifierType.any;
+                searchQualifier = SimpleSearchQualifierType.any;
             else if(combotext.Contains(Resources.AddinModule_InitializeComponent_All_Words))
-                tempSearch = SimpleSearchQualifierType.all;
+                searchQualifier = SimpleSearchQualifierType.all;
 
                 msgCount = Service.ConductSearch(searchString,
-                                        tempSearch,
+                                        searchQualifier,
                                         fromAddress,
                                         recipientAddress,
                                         startDate,
@@ -1149,7 +1149,7 @@ namespace ArchivingAddin
             GC.Collect();
         }
 
-        private void mouseDoubleClk(object sender, MouseEventArgs e)
+        private void OnMouseDoubleClick(object sender, MouseEventArgs e)
         {
             RichTextBox box = sender as RichTextBox;
 
@@ -1188,14 +1188,14 @@ namespace ArchivingAddin
         {
             if (adxOlFormsCollectionItem1.FormInstanceCount > 0)
             {
-                AdvSearchForm TForm = (AdvSearchForm)adxOlFormsCollectionItem1.FormInstances(0);
-                if (TForm != null)
+                AdvSearchForm advancedForm = (AdvSearchForm)adxOlFormsCollectionItem1.FormInstances(0);
+                if (advancedForm != null)
                 {
-                    TForm.FirstLoad = false;
-                    TForm.FormState = true;
-                    TForm.SetComboBox(this.adxRibbonDropDown1.SelectedItemIndex);
-                    TForm.SetEditBox(this.searchTerm);
-                    TForm.Visible = true;
+                    advancedForm.FirstLoad = false;
+                    advancedForm.FormState = true;
+                    advancedForm.SetComboBox(this.adxRibbonDropDown1.SelectedItemIndex);
+                    advancedForm.SetEditBox(this.searchTerm);
+                    advancedForm.Visible = true;
                     SimpleSearchControls(false);
                     return;
                 }
@@ -1206,10 +1206,10 @@ namespace ArchivingAddin
                 adxOlFormsManager1.Items[0].ApplyTo(OutlookApp.ActiveExplorer());
                 if (adxOlFormsCollectionItem1.FormInstanceCount > 0)
                 {
-                    AdvSearchForm TForm = (AdvSearchForm)adxOlFormsCollectionItem1.FormInstances(0);
-                    TForm.FormState = true;
-                    TForm.SetComboBox(this.adxRibbonDropDown1.SelectedItemIndex);
-                    TForm.SetEditBox(this.searchTerm);
+                    AdvSearchForm advancedForm = (AdvSearchForm)adxOlFormsCollectionItem1.FormInstances(0);
+                    advancedForm.FormState = true;
+                    advancedForm.SetComboBox(this.adxRibbonDropDown1.SelectedItemIndex);
+                    advancedForm.SetEditBox(this.searchTerm);
                     SimpleSearchControls(false);
                     return;
                 }
@@ -1221,14 +1221,14 @@ namespace ArchivingAddin
         {
             if (adxOlFormsCollectionItem1.FormInstanceCount > 0)
             {
-                AdvSearchForm TForm = (AdvSearchForm)adxOlFormsCollectionItem1.FormInstances(0);
-                if (TForm != null)
+                AdvSearchForm advancedForm = (AdvSearchForm)adxOlFormsCollectionItem1.FormInstances(0);
+                if (advancedForm != null)
                 {
-                    TForm.FirstLoad = false;
-                    TForm.FormState = true;
-                    TForm.SetComboBox(this.adxRibbonDropDown1.SelectedItemIndex);
-                    TForm.SetEditBox(this.searchTerm);
-                    TForm.Visible = true;
+                    advancedForm.FirstLoad = false;
+                    advancedForm.FormState = true;
+                    advancedForm.SetComboBox(this.adxRibbonDropDown1.SelectedItemIndex);
+                    advancedForm.SetEditBox(this.searchTerm);
+                    advancedForm.Visible = true;
                     SimpleSearchControls(false);
                     return;
                 }
@@ -1239,10 +1239,10 @@ namespace ArchivingAddin
                 adxOlFormsManager1.Items[0].ApplyTo(OutlookApp.ActiveExplorer());
                 if (adxOlFormsCollectionItem1.FormInstanceCount > 0)
                 {
-                    AdvSearchForm TForm = (AdvSearchForm)adxOlFormsCollectionItem1.FormInstances(0);
-                    TForm.FormState = true;
-                    TForm.SetComboBox(this.adxRibbonDropDown1.SelectedItemIndex);
-                    TForm.SetEditBox(this.searchTerm);
+                    AdvSearchForm advancedForm = (AdvSearchForm)adxOlFormsCollectionItem1.FormInstances(0);
+                    advancedForm.FormState = true;
+                    advancedForm.SetComboBox(this.adxRibbonDropDown1.SelectedItemIndex);
+                    advancedForm.SetEditBox(this.searchTerm);
                     SimpleSearchControls(false);
                     return;
                 }
@@ -1257,10 +1257,10 @@ namespace ArchivingAddin
         private static bool SaveSettings(Settings pSettings)
         {
             String clientFile = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\ArchivingAddin\\";
-            XmlSerializer s1 = new XmlSerializer(typeof(Settings));
-            TextWriter w1 = new StreamWriter(clientFile + "user.config");
-            s1.Serialize(w1, pSettings);
-            w1.Close();
+            XmlSerializer s = new XmlSerializer(typeof(Settings));
+            TextWriter w = new StreamWriter(clientFile + "user.config");
+            s.Serialize(w, pSettings);
+            w.Close();
             return true;
         }
     }

@@ -124,7 +124,7 @@ namespace ArchivingAddin
         /// <summary>
         /// WM_USER + 2000, which is 3024.
         /// </summary>
-        public int WM_SEARCH_MESSAGE = 1024 + 2000; 
+        public int WM_SEARCH_MESSAGE = WM_USER + 2000; 
 
         private static SecuredIdentity identity = null;
 
@@ -1091,12 +1091,11 @@ namespace ArchivingAddin
         bool _enterCheck = false;
         private void OnKeyDownEvent(object sender, AddinExpress.MSO.ADXKeyDownEventArgs e)
         {
-            // 13 is the Enter virtual key and 86 is 'V'.
-            if (e.VirtualKey == 13)
+            if (e.VirtualKey == (int)Keys.Return)
             {
                 _enterCheck = true;
             }
-            else if (e.Ctrl && e.VirtualKey == 86)
+            else if (e.Ctrl && e.VirtualKey == (int)Keys.V)
             {
                 RichTextBox box = sender as RichTextBox;
 

@@ -74,12 +74,11 @@ namespace ArchivingAddin
             newMail.SentOnBehalfOfName = newMail.SenderEmailAddress = newMail.SenderName = getElementValue(retrievedMessage, "from");
             
             //To
-            string recipients = getElementValue(retrievedMessage, "to"); ;
-            int recipientLength = recipients.Length;
+            string recipients = getElementValue(retrievedMessage, "to");
 
 
             //Error found: <invalidArguments xmlns="http://zenrilix.com/message-archiving">Invalid parameter value for 'to'.</invalidArguments>
-            if (recipientLength > 1024) //workaraound - cannot have minoccurs=1, else list-mail breaks.
+            if (recipients.Length > 1024) //workaraound - cannot have minoccurs=1, else list-mail breaks.
             {
                 string[] splitEmails = SplitEmails(recipients);
 
@@ -126,16 +125,16 @@ namespace ArchivingAddin
 
         public static string[] SplitEmails(string addressList)
         {
-            string[] emails, nonEmptyEmails;
+            string[] emails, validEmails;
 
             emails = addressList.Split(new char[] { ';', ','}, StringSplitOptions.RemoveEmptyEntries);
            
-            nonEmptyEmails = Array.FindAll(emails, delegate(string s)
+            validEmails = Array.FindAll(emails, delegate(string s)
             {
                 return IsValidEmail(s);
             });
 
-            return nonEmptyEmails;
+            return validEmails;
         }
 
         /// <summary>

@@ -97,13 +97,12 @@ namespace ArchivingAddin
             long parsedsize = 0;
             // All four fields are set only when the size parses; otherwise the object keeps its
             // defaults (null strings, size 0) and only the error is logged.
-            Boolean parsesuccess = Int64.TryParse(ArchivingMailObject.getElementValue(retrievedAttachment, "size").ToString(), out parsedsize);
-            if (parsesuccess)
+            if (Int64.TryParse(getElementValue(retrievedAttachment, "size"), out parsedsize))
             {
                 Size = parsedsize;
-                Name = ArchivingMailObject.getElementValue(retrievedAttachment, "name");
-                Type = ArchivingMailObject.getElementValue(retrievedAttachment, "type");
-                Url = ArchivingMailObject.getElementValue(retrievedAttachment, "url");
+                Name = getElementValue(retrievedAttachment, "name");
+                Type = getElementValue(retrievedAttachment, "type");
+                Url = getElementValue(retrievedAttachment, "url");
             }
             else
             {

@@ -187,9 +187,9 @@ namespace ArchivingAddin
                 {
                     // Loops over the elements actually returned, one page at most, not over
                     // total_rows.
-                    for (int len = 0; len < SearchResponse.mail_list.Any.GetLength(0); len++)
+                    for (int index = 0; index < SearchResponse.mail_list.Any.Length; index++)
                     {   //This is were you must create an email for each XmlNode in any
-                        ManageMail.createMail((XmlElement)SearchResponse.mail_list.Any.GetValue(len));
+                        ManageMail.createMail(SearchResponse.mail_list.Any[index]);
                     }//Add every retrieved email to the user's Outlook email folder.
                 }
 
@@ -211,8 +211,7 @@ namespace ArchivingAddin
                 IdentifyControlConsole();
                 setCredentials();
                 request.message = MessageID;
-                GetMessageResponse response = Service.GetMessage(request);
-                return response;
+                return Service.GetMessage(request);
             }
             catch (Exception e)
             {
@@ -379,9 +378,7 @@ namespace ArchivingAddin
             // For example, "user" and "pw" give "user:pw", then "Basic dXNlcjpwdw==". UTF-8 turns
             // non-ASCII characters into several bytes each.
             byte[] buffer = new UTF8Encoding().GetBytes(Username + ":" + Password);
-            string authorizationString = "Basic " + Convert.ToBase64String(buffer);
-
-            return authorizationString;
+            return "Basic " + Convert.ToBase64String(buffer);
         }       
     }
 }
